@@ -1,5 +1,5 @@
 // Host side of the Unity stand-in: scene builders by name, frames, held keys, the trigger a cut
-// delivers, and a reset for tests. Calls Awake, Start, Update and OnTriggerEnter2D by name.
+// delivers, and a reset for tests (which also makes chance repeat). Calls Awake, Start, Update and OnTriggerEnter2D by name.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -70,6 +70,7 @@ namespace UnityEngine
             time = frame = 0;
             Time.timeScale = AudioListener.volume = 1;
             Advertisements.Advertisement.initialized = false;
+            Random.random = new System.Random(0);
         }
 
         public static void Frame(float dt)

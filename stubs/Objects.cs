@@ -133,7 +133,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
-        internal Transform parent;
+        public Transform parent { get; internal set; }
         internal float angle;
         public Vector3 localPosition;
         public Vector3 localScale = new Vector3(1, 1, 1);

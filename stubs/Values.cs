@@ -104,7 +104,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random random = new System.Random();
+        internal static System.Random random = new System.Random();
 
         /// <summary>The upper bound is excluded.</summary>
         public static int Range(int min, int max) => random.Next(min, max);
