@@ -152,7 +152,6 @@ namespace UnityEngine
 
         public Vector3 right => new Vector3(System.MathF.Cos(angle * System.MathF.PI / 180), System.MathF.Sin(angle * System.MathF.PI / 180), 0);
         public Vector3 up => new Vector3(-right.y, right.x, 0);
-        public int childCount => children.Count;
 
         public Transform GetChild(int index)
         {
