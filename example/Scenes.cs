@@ -195,12 +195,11 @@ public static class Scenes
         return camera;
     }
 
-    static GameObject Blade()
+    static void Blade()
     {
         GameObject blade = Obj("blade", null, "blade");
         blade.AddComponent<Collider2D>();
         blade.AddComponent<TrailRenderer>();
-        return blade;
     }
 
     /// <summary>Something the blade cuts, at (x, 0); its rigid body's gravity as given.</summary>

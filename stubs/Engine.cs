@@ -1,5 +1,6 @@
 // Host side of the Unity stand-in: scene builders by name, frames, held keys, the trigger a cut
-// delivers, and a reset for tests (which also makes chance repeat). Calls Awake, Start, Update and OnTriggerEnter2D by name.
+// delivers, and a reset for tests (which also makes chance repeat). Calls Awake, Start, Update
+// and OnTriggerEnter2D by name.
 using System;
 using System.Collections;
 using System.Collections.Generic;
