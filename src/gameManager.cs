@@ -340,8 +340,8 @@ public class gameManager : MonoBehaviour
         if(gametype == Gametype.Classic)
         {
            
-            // gameTime is whole seconds formatted with the custom "0:00" pattern.
-            menuPanel.transform.GetChild(1).GetComponent<TextMeshProUGUI>().text = "time :  " + gameTime.ToString("0:00");
+            // gameTime is whole seconds shown as minutes and seconds: 75 gives "1:15".
+            menuPanel.transform.GetChild(1).GetComponent<TextMeshProUGUI>().text = "time :  " + (gameTime / 60).ToString() + ":" + (gameTime % 60).ToString("00");
             
         }
         

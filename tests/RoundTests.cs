@@ -97,6 +97,13 @@ public class RoundTests : Play
         Assert.Equal("Power Ups Collected :  0", Panel(3));
         Assert.Equal(score, Pref("record"));
         Assert.Equal("TO BEAT " + score, Tmp("record"));
+
+        // A round past a minute: every bottle cut for 62 s, then the lives run out.
+        Round("classic");
+        int steps = 0;
+        WaitUntil(() => ++steps > 620, 63, cutBottles: true);
+        WaitUntil(() => Find("menuPanel") != null);
+        Assert.Matches(@"^time :  1:[0-5]\d$", Panel(1));
     }
 
     [Fact]
