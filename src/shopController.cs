@@ -73,9 +73,10 @@ public class shopController : MonoBehaviour
             nextBtn.SetActive(false);
         }
 
-        // Each pass reads index i + 1, so title, blades, price and requieredLevel need entries at
-        // both indices. Pair i starts at x = -0.5 + 14i, giving 28 units per page, e.g. items 0
-        // and 1 at -0.5 and 6.5, and items 2 and 3 at 27.5 and 34.5.
+        // Each pass reads index i, and i + 1 unless an odd count leaves the last item alone, so
+        // blades, price and requieredLevel need an entry for every title. Pair i starts at
+        // x = -0.5 + 14i, giving 28 units per page, e.g. items 0 and 1 at -0.5 and 6.5, and items
+        // 2 and 3 at 27.5 and 34.5.
         for (int i = 0; i < title.Length; i += 2) // pairs
         {
             //first of pait
@@ -91,6 +92,10 @@ public class shopController : MonoBehaviour
             item.name = string.Empty + i;
 
             //sec of pairs
+            if (i + 1 >= title.Length)
+            {
+                break;
+            }
 
             item = Instantiate(Item, new Vector3(-0.5f + i * 14 + 7, -0.5f, 0), Quaternion.identity);
             item.transform.GetChild(0).GetChild(0).GetComponent<TextMeshProUGUI>().text = title[i + 1];

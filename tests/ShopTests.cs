@@ -45,6 +45,19 @@ public class ShopTests : Play
         }
         Assert.Equal(140, CameraX);
         Assert.Null(Find("nextBtn"));
+
+        // An odd number of titles: the last page holds one item.
+        Begin();
+        Run("cut shop");
+        while (Engine.Scene != "shop")
+        {
+            Engine.Frame(1f / 60);
+        }
+        shopController shop = Find("shopController").GetComponent<shopController>();
+        shop.title = shop.title.Take(11).ToArray();
+        Run("wait 1");
+        Assert.Equal(Enumerable.Range(0, 11).Select(i => i.ToString()), Engine.Active().Where(g => g.GetComponent<item>() != null).Select(g => g.name));
+        Assert.Equal(-0.5f + 5 * 28, Find("10").transform.position.x);
     }
 
     [Fact]
