@@ -27,7 +27,7 @@ public class gameManager : MonoBehaviour
     /// <summary>
     /// Classic-mode lives; TakePoint paints bottles[2], [1], [0] red as this drops below 3, 2, 1.
     /// </summary>
-    public static int points = 3;
+    public static int lives = 3;
     public static int multiplier = 1;
 
     public int status;
@@ -160,9 +160,9 @@ public class gameManager : MonoBehaviour
             }
             int remainingTime = entireTime - gameTime;
             // Minutes from total seconds: 75 remaining gives 1 and 15, shown as "01:15".
-            int seconds = Mathf.FloorToInt(remainingTime / 60);
-            int secondsLeft = Mathf.FloorToInt(remainingTime % 60);
-            Tcounter.text = seconds.ToString("00")  + ":" + secondsLeft.ToString("00");
+            int minutes = Mathf.FloorToInt(remainingTime / 60);
+            int seconds = Mathf.FloorToInt(remainingTime % 60);
+            Tcounter.text = minutes.ToString("00")  + ":" + seconds.ToString("00");
 
         }
 
@@ -197,9 +197,9 @@ public class gameManager : MonoBehaviour
                 g.SetActive(false);
             }
             int remainingTime = entireTime - gameTime;
-            int seconds = Mathf.FloorToInt(remainingTime / 60);
-            int secondsLeft = Mathf.FloorToInt(remainingTime % 60);
-            Tcounter.text = seconds.ToString("00") + ":" + secondsLeft.ToString("00");
+            int minutes = Mathf.FloorToInt(remainingTime / 60);
+            int seconds = Mathf.FloorToInt(remainingTime % 60);
+            Tcounter.text = minutes.ToString("00") + ":" + seconds.ToString("00");
         }
 
         
@@ -214,40 +214,40 @@ public class gameManager : MonoBehaviour
 
     public void TakePoint()
     {
-        points--;
+        lives--;
         // Cumulative checks so every lost life stays red, not just the latest.
-        if(points < 3)
+        if(lives < 3)
         {
             bottles[2].color = Color.red;
         }
-        if (points < 2)
+        if (lives < 2)
         {
             bottles[1].color = Color.red;
         }
-        if (points < 1)
+        if (lives < 1)
         {
             
             bottles[0].color = Color.red;
         }
 
-        if(points == 2)
+        if(lives == 2)
         {
             
             bottles[2].GetComponent<Animator>().Play("bottleScale", 0, 0.6f);
         }
-        if (points == 1)
+        if (lives == 1)
         {
             
             bottles[1].GetComponent<Animator>().Play("bottleScale", 0, 0.6f);
         }
-        if (points == 0)
+        if (lives == 0)
         {
             
             bottles[0].GetComponent<Animator>().Play("bottleScale", 0, 0.6f);
         }
 
         // Zero or fewer lives ends the round after 0.5 s.
-        if (points <= 0)
+        if (lives <= 0)
         {
             StartCoroutine(LoseGame(0.5f, 0));
         }
@@ -313,7 +313,7 @@ public class gameManager : MonoBehaviour
         yield return new WaitForSeconds(time);
 
 
-        points = 3;
+        lives = 3;
         ClearObjects();
         for (int i = 0; i < 3; i++)
         {
@@ -382,9 +382,9 @@ public class gameManager : MonoBehaviour
         }
 
         int remainingTime = entireTime - gameTime;
-            int seconds = Mathf.FloorToInt(remainingTime / 60);
-            int secondsLeft = Mathf.FloorToInt(remainingTime % 60);
-            Tcounter.text = seconds.ToString("00") + ":" + secondsLeft.ToString("00");
+            int minutes = Mathf.FloorToInt(remainingTime / 60);
+            int seconds = Mathf.FloorToInt(remainingTime % 60);
+            Tcounter.text = minutes.ToString("00") + ":" + seconds.ToString("00");
         
         
         StartCoroutine(DisablePanel());
@@ -545,8 +545,8 @@ public class gameManager : MonoBehaviour
     /// </summary>
     private void ClearObjects()
     {
-        GameObject[] whoUp = GameObject.FindGameObjectsWithTag("bottle");
-        foreach(GameObject g in whoUp)
+        GameObject[] vodkas = GameObject.FindGameObjectsWithTag("bottle");
+        foreach(GameObject g in vodkas)
         {
             g.GetComponent<Vodka>().explode();
         }

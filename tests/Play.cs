@@ -29,7 +29,7 @@ public abstract class Play
         Engine.Reset();
         gameManager.isLose = gameManager.isPU = gameManager.isDefense = gameManager.isEndState = false;
         gameManager.cuttedVodkas = gameManager.powerUpsColected = gameManager.cuttedRockets = 0;
-        gameManager.points = 3;
+        gameManager.lives = 3;
         gameManager.multiplier = 1;
         gameManager.gametype = gameManager.Gametype.Classic;
         VodkaGenerator.waveDelay = 2;

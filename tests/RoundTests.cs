@@ -60,11 +60,11 @@ public class RoundTests : Play
     public void MissedBottlesCostLives()
     {
         Round("classic");
-        WaitUntil(() => gameManager.points < 3);
-        Assert.All(new[] { 0, 1, 2 }, i => Assert.Equal(gameManager.points <= i, Life(i).Equals(Color.red)));
+        WaitUntil(() => gameManager.lives < 3);
+        Assert.All(new[] { 0, 1, 2 }, i => Assert.Equal(gameManager.lives <= i, Life(i).Equals(Color.red)));
         Assert.False(gameManager.isLose);
         WaitUntil(() => gameManager.isLose);
-        Assert.True(gameManager.points <= 0);
+        Assert.True(gameManager.lives <= 0);
     }
 
     [Fact]
@@ -72,7 +72,7 @@ public class RoundTests : Play
     {
         Round("arcade");
         Run("wait 20");
-        Assert.Equal(3, gameManager.points);
+        Assert.Equal(3, gameManager.lives);
         Assert.False(gameManager.isLose);
     }
 
@@ -144,7 +144,7 @@ public class RoundTests : Play
         EndClassic();
         Run("click gameManager Restart");
         Assert.Equal("0", Tmp("counter"));
-        Assert.Equal(3, gameManager.points);
+        Assert.Equal(3, gameManager.lives);
         Assert.All(new[] { 0, 1, 2 }, i => Assert.Equal(new Color32(195, 195, 195, 255), Life(i)));
         Run("wait 1");
         Assert.Null(Find("menuPanel"));
