@@ -43,23 +43,23 @@ public class Vodka : MonoBehaviour
 
     public void explode()
     {
-        GameObject F = Instantiate(hitFx, transform.position, transform.rotation);
-        Destroy(F, 2f);
+        GameObject fx = Instantiate(hitFx, transform.position, transform.rotation);
+        Destroy(fx, 2f);
 
 
-        GameObject a = Instantiate(top, transform.position, transform.rotation);
-        a.GetComponent<Rigidbody2D>().AddForce((transform.right + transform.up) * 10f, ForceMode2D.Impulse);
+        GameObject topClone = Instantiate(top, transform.position, transform.rotation);
+        topClone.GetComponent<Rigidbody2D>().AddForce((transform.right + transform.up) * 10f, ForceMode2D.Impulse);
 
 
-        GameObject b = Instantiate(bottom, transform.position, transform.rotation);
-        b.GetComponent<Rigidbody2D>().AddForce((-transform.right + transform.up) * 10f, ForceMode2D.Impulse);
+        GameObject bottomClone = Instantiate(bottom, transform.position, transform.rotation);
+        bottomClone.GetComponent<Rigidbody2D>().AddForce((-transform.right + transform.up) * 10f, ForceMode2D.Impulse);
 
         GameObject.Find("background").GetComponent<Animator>().Play("menelZoom", 0, .4f);
 
-        GameObject s = Instantiate(breakSound);
-        Destroy(s, 1);
-        Destroy(a, 2f);
-        Destroy(b, 2f);
+        GameObject snd = Instantiate(breakSound);
+        Destroy(snd, 1);
+        Destroy(topClone, 2f);
+        Destroy(bottomClone, 2f);
 
         Destroy(this.gameObject);
     }

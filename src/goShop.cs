@@ -22,19 +22,19 @@ public class goShop : MonoBehaviour
             GameObject fx = Instantiate(hitFx, transform.position, transform.rotation);
             Destroy(fx, 2f);
 
-            GameObject tope = Instantiate(top, transform.position, transform.rotation);
-            tope.GetComponent<Rigidbody2D>().AddForce((transform.right + transform.up) * 10, ForceMode2D.Impulse);
-            tope.transform.localScale = new Vector3(0.7f, 0.7f, 1);
+            GameObject topClone = Instantiate(top, transform.position, transform.rotation);
+            topClone.GetComponent<Rigidbody2D>().AddForce((transform.right + transform.up) * 10, ForceMode2D.Impulse);
+            topClone.transform.localScale = new Vector3(0.7f, 0.7f, 1);
 
-            GameObject bottome = Instantiate(bottom, transform.position, transform.rotation);
-            bottome.GetComponent<Rigidbody2D>().AddForce((-transform.right + transform.up) * 10, ForceMode2D.Impulse);
-            bottome.transform.localScale = new Vector3(0.7f, 0.7f, 1);
+            GameObject bottomClone = Instantiate(bottom, transform.position, transform.rotation);
+            bottomClone.GetComponent<Rigidbody2D>().AddForce((-transform.right + transform.up) * 10, ForceMode2D.Impulse);
+            bottomClone.transform.localScale = new Vector3(0.7f, 0.7f, 1);
 
             GameObject snd = Instantiate(breakSound);
             Destroy(snd, 1f);
 
-            Destroy(tope, 2f);
-            Destroy(bottome, 2f);
+            Destroy(topClone, 2f);
+            Destroy(bottomClone, 2f);
             // Moved far off-screen rather than destroyed so the scene-load coroutine keeps
             // running.
             transform.position += Vector3.down * 100;

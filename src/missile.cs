@@ -29,8 +29,8 @@ public class missile : MonoBehaviour
                 Instantiate(snd);
                 gameManager.cuttedRockets++;
                 FindObjectOfType<gameManager>().cutRocket();
-                GameObject gg = Instantiate(losePointsObj, transform.position, Quaternion.identity);
-                Destroy(gg, 1);
+                GameObject losePointsClone = Instantiate(losePointsObj, transform.position, Quaternion.identity);
+                Destroy(losePointsClone, 1);
                 explode();
             }
             

@@ -22,16 +22,16 @@ public class modeArcade : MonoBehaviour
             GameObject fx = Instantiate(hitFx, transform.position, transform.rotation);
             Destroy(fx, 2f);
 
-            GameObject tope = Instantiate(top, transform.position, transform.rotation);
-            tope.GetComponent<Rigidbody2D>().AddForce((transform.right + transform.up) * 10, ForceMode2D.Impulse);
-            GameObject bottome = Instantiate(bottom, transform.position, transform.rotation);
-            bottome.GetComponent<Rigidbody2D>().AddForce((-transform.right + transform.up) * 10, ForceMode2D.Impulse);
+            GameObject topClone = Instantiate(top, transform.position, transform.rotation);
+            topClone.GetComponent<Rigidbody2D>().AddForce((transform.right + transform.up) * 10, ForceMode2D.Impulse);
+            GameObject bottomClone = Instantiate(bottom, transform.position, transform.rotation);
+            bottomClone.GetComponent<Rigidbody2D>().AddForce((-transform.right + transform.up) * 10, ForceMode2D.Impulse);
 
             GameObject snd = Instantiate(breakSound);
             Destroy(snd, 1f);
             
-            Destroy(tope, 2f);
-            Destroy(bottome, 2f);
+            Destroy(topClone, 2f);
+            Destroy(bottomClone, 2f);
             transform.position += Vector3.down * 100;
         }
         
