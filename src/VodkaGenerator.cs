@@ -81,7 +81,7 @@ public class VodkaGenerator : MonoBehaviour
             vodkaPos = new Vector2(Random.Range(-7, previousPos.x - 1), -8);
 
 
-        GameObject vodka = Instantiate(vodkaType, vodkaPos, Quaternion.Euler(new Vector3(0f, 0f, 0f)));
+        GameObject vodka = Instantiate(vodkaType, vodkaPos, Quaternion.identity);
         vodka.GetComponent<Rigidbody2D>().AddForce(vodka.transform.up * velocity, ForceMode2D.Impulse);
         vodka.GetComponent<Rigidbody2D>().AddTorque(Random.Range(-3f, 3f), ForceMode2D.Impulse);
         previousPos = vodka.transform.position;

@@ -29,8 +29,7 @@ public class defenseSystem : MonoBehaviour
             gameManager.powerUpsColected += 1;
             FindObjectOfType<gameManager>().usePowerUp(2);
 
-            GameObject[] missiles;
-            missiles = GameObject.FindGameObjectsWithTag("missile");
+            GameObject[] missiles = GameObject.FindGameObjectsWithTag("missile");
             // Missiles already in flight are blown up at pickup.
             foreach (GameObject m in missiles)
             {

@@ -20,7 +20,7 @@ public class item : MonoBehaviour
         corners[2] = new Vector2(-4.5f, 2.5f);
         corners[3] = new Vector2(-4.5f, -0.5f);
 
-        blade = transform.GetChild(2).transform;
+        blade = transform.GetChild(2);
 
         // The object's name must be its item index as an integer; it keys price, level and the
         // "isbuy" prefs.

@@ -89,7 +89,7 @@ public class shopController : MonoBehaviour
             bObj.transform.SetParent(item.transform);
             bObj.transform.localPosition = new Vector2(-1.5f, -0.5f);
             // The item name holds the blade index as text.
-            item.name = string.Empty + i;
+            item.name = i.ToString();
 
             //sec of pairs
             if (i + 1 >= title.Length)
@@ -102,7 +102,7 @@ public class shopController : MonoBehaviour
             item.transform.GetChild(0).GetChild(1).GetComponent<Text>().text = price[i + 1].ToString();
             item.transform.GetChild(0).GetChild(3).GetComponent<Text>().text = "LEVEL " + requieredLevel[i + 1].ToString();
 
-            item.name = string.Empty + (i + 1);
+            item.name = (i + 1).ToString();
 
             bObj = Instantiate(blades[i + 1]);
             bObj.transform.SetParent(item.transform);
@@ -119,7 +119,7 @@ public class shopController : MonoBehaviour
         levelCounter.text = PlayerPrefs.GetInt("level").ToString();
         // Each level spans 1000 xp: 2350 xp at level 2 fills (2350 - 2000) / 1000 = 0.35 of the
         // bar.
-        levelBar.fillAmount =(float) (PlayerPrefs.GetInt("xp") - PlayerPrefs.GetInt("level") * 1000) / (float) (1000);
+        levelBar.fillAmount =(float) (PlayerPrefs.GetInt("xp") - PlayerPrefs.GetInt("level") * 1000) / 1000;
 
 
         if (isNext)

@@ -13,22 +13,20 @@ public class vodkaBlade : MonoBehaviour
     /// </summary>
     IEnumerator Start()
     {
+        tr = GetComponent<TrailRenderer>();
+        while (true)
         {
-            tr = GetComponent<TrailRenderer>();
-            while (true)
+            yield return new WaitForSeconds(0.2f);
+            // Exact float compares hold because only these two literals are ever assigned.
+            if (currentSize == 0.2f)
             {
-                yield return new WaitForSeconds(0.2f);
-                // Exact float compares hold because only these two literals are ever assigned.
-                if (currentSize == 0.2f)
-                {
-                    currentSize = 0.5f;
-                }
-                else if (currentSize == 0.5f)
-                {
-                    currentSize = 0.2f;
-                }
-                tr.widthMultiplier = currentSize;
+                currentSize = 0.5f;
             }
+            else if (currentSize == 0.5f)
+            {
+                currentSize = 0.2f;
+            }
+            tr.widthMultiplier = currentSize;
         }
     }
 }
